@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class GameFieldCameraController : MonoBehaviour
+{
+    public static Camera GameCamera { get; private set; }
+
+    public void Init()
+    {
+        GameCamera = GetComponent<Camera>();        
+    }
+
+    public void Start()
+    {
+    }
+
+    public void CalculateCameraSize(Vector2 gameFiledGridSize)
+    {
+        GameCamera.orthographicSize = gameFiledGridSize.x * Screen.height / Screen.width * 0.5f;
+
+        if((GameCamera.orthographicSize * 2) < gameFiledGridSize.y)
+        {
+            GameCamera.orthographicSize = gameFiledGridSize.y / 2;
+        }
+
+        float heightMove = -(GameCamera.orthographicSize * 2) * 0.08f; // сместить камеру на 8% от высоты вниз, для установки поля во вьюпорт выше элементов
+        GameCamera.gameObject.transform.localPosition = GameCamera.gameObject.transform.localPosition + new Vector3(0, heightMove, 0);
+    }
+}

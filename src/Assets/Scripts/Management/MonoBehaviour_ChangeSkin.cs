@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class MonoBehaviour_ChangeSkin : MonoBehaviour
+{
+    public abstract void ChangeSkin(eGameSkinType skinType, float transitionTime);
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class GameFieldObjectsSingleBlock : GameFieldObjectsBlock
+{
+    public override void Init(int value = 0)
+    {
+        gameFieldObjectsBlockType = GameFieldObjectsBlockType.singleBlock;
+
+        base.Init();
+    }
+
+    protected override void CalculateBoxColliderSize()
+    {
+        boxCollider.size = new Vector3(GameFieldGrid.Instance.GetCellSize().x * 2, GameFieldGrid.Instance.GetCellSize().y * 4, 1);
+        boxCollider.center = new Vector3(0, 0, 0);
+    }
+
+    protected override void GenerateGameFieldObjects()
+    {
+        CreateGameFieldObject(new Point(0, 0));
+    }
+}
