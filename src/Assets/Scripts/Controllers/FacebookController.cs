@@ -83,6 +83,7 @@ public class FacebookController : MonoBehaviour
         {
             // Signal an app activation App Event
             FB.ActivateApp();
+            SendAllSaveAnalitics();
         }
         else
         {

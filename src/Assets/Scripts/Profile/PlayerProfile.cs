@@ -131,6 +131,7 @@ public static class PlayerProfile
         VisitDayByDayTime = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("VisitDayByDayTime", DateTime.UtcNow.ToBinary().ToString())));
         _visitDayByDayThreeDays = IntToBool(PlayerPrefs.GetInt("VisitDayByDayThreeDays", 0));
         _visitDayByDayFiveDays = IntToBool(PlayerPrefs.GetInt("VisitDayByDayFiveDays", 0));
+        _lastTimePlayed = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("LastTimePlayed", "0")));
 
         UpdateData();
 

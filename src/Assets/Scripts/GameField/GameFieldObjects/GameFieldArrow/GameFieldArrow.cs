@@ -78,7 +78,7 @@ public class GameFieldArrow : GameFieldObjectMovingInDirectionBase {
 
     GameFieldObjectManager.Instance.StartActivityOfGameFieldObject(this);
 
-    directionOfTravel = GameFieldObjectDirectionOfMoving.Empty;
+    directionOfTravel = GameFieldObjectDirectionOfMoving.None;
 
     gameFieldArrowSpriteRenderer.gameObject.transform.DOScale(1.2f, 0.2f).OnComplete(
       () => {
@@ -100,7 +100,7 @@ public class GameFieldArrow : GameFieldObjectMovingInDirectionBase {
   /// </summary>
   public override void MatchGameFieldObject() {
 
-    if (arrowColor == ArrowColor.Empty) {
+    if (arrowColor == ArrowColor.Rainbow) {
       GameFieldObjectManager.Instance.OnUpdate += DisableOnNextUpdate;
     }
     else {
@@ -152,7 +152,7 @@ public class GameFieldArrow : GameFieldObjectMovingInDirectionBase {
   private void LoadGameFieldArrowSprite(ArrowColor arrowColor, GameFieldObjectDirectionOfMoving directionOfTravel, eGameSkinType skinType) {
     switch (arrowColor) {
     // Если это пустая стрелка.
-    case ArrowColor.Empty:
+    case ArrowColor.Rainbow:
       gameFieldObjectSpriteRenderer.sprite = Resources.Load<Sprite>("Textures/GameField/GameFieldObjects/GameFieldArrow/" +
       arrowColor + "_" + skinType.ToString() + "_" + directionOfTravel.ToString() + "_Sprite");
       break;

@@ -1,0 +1,8 @@
+public enum GameFieldObjectDirectionOfMoving
+{
+    None,
+    Up,
+    Right,
+    Down,
+    Left
+}

@@ -1,0 +1,4 @@
+public interface IGameFieldObjectLateUpdateCall
+{
+    void LateUpdateCall();
+}

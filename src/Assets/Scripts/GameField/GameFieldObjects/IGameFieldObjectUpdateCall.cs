@@ -1,0 +1,4 @@
+public interface IGameFieldObjectUpdateCall
+{
+    void UpdateCall();
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class AudioController
+{
+    public static void PlaySound(eSoundClip soundClip)
+    {
+        AudioSource.PlayClipAtPoint(Resources.Load<AudioClip>("Sounds/" + soundClip.ToString()), Vector3.zero);
+    }
+}

@@ -1,0 +1,5 @@
+public enum eSceneName
+{
+    MainMenu,
+    GameField
+}

@@ -1,0 +1,12 @@
+public enum eSoundClip
+{
+    ButtonPush,
+    ChangeBlock,
+    LevelStart,
+    LevelEnd,
+    Match,
+    Bomb,
+    SpawnTip,
+    InstalBlock,
+    CanNotInstal
+}

@@ -1,0 +1,5 @@
+public enum eGameSkinType
+{
+    BlackSkin,
+    WhiteSkin
+}

@@ -1,0 +1,6 @@
+public enum GameFieldObjectsBlockType
+{
+    halfSquareBlockHorizontal,
+    halfSquareBlockVertical,
+    singleBlock
+}
