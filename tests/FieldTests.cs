@@ -5,11 +5,6 @@ using Xunit;
 
 public class FieldTests
 {
-    private static bool TwoArrows(string[] chips)
-    {
-        return chips.Length == 2 && chips.All(chip => char.IsDigit(chip[0])) && chips[0][0] != chips[1][0];
-    }
-
     private static string[] Texts(string name)
     {
         return Object.FindObjectsOfType<Text>().Where(item => item.name == name).Select(item => item.text).ToArray();
@@ -86,20 +81,7 @@ public class FieldTests
     [Fact]
     public void MatchesScoreFiveDoubledPerChipPastThreeTimesTheMatchesOfTheStep()
     {
-        string[] chips = Game.FirstBlock(Game.Play(panel => TwoArrows(Game.FirstBlock(panel))));
-        char a = chips[0][0];
-        char b = chips[1][0];
-        (int, int)[] freedLater = { (3, 4), (4, 5), (4, 3), (6, 4), (5, 5) };
-        string[,] board = Game.FullBoard(new string(new[] { a, b }), new[] { (4, 4), (5, 4) }, freedLater);
-        foreach ((int x, int y) in freedLater)
-        {
-            board[x, y] = (x < 4 || (x == 4 && y != 4) ? a : b) + board[x, y].Substring(1);
-        }
-        Game.Lay(board);
-        Game.Run("show");
-
-        Assert.True(Player.Hold(0, 4, 4));
-        Player.Release();
+        Game.DropIntoTwoMatches();
         Assert.True(Game.RunUntil(() => Texts("ScoreAccrualsText").Length == 2));
         Assert.Equal(new[] { "+5", "+10x2" }, Texts("ScoreAccrualsText"));
         string output = Game.Run("show");
@@ -157,7 +139,7 @@ public class FieldTests
     [Fact]
     public void ThreeArrowsSpawnAfterADropAndMakeNoThreeOfOneColour()
     {
-        string[] chips = Game.FirstBlock(Game.Play(panel => TwoArrows(Game.FirstBlock(panel))));
+        string[] chips = Game.FirstBlock(Game.Play(panel => Game.TwoArrows(Game.FirstBlock(panel))));
         (int, int)[] free = { (4, 4), (5, 4), (0, 0), (1, 0), (2, 0), (3, 0), (4, 0), (5, 0) };
         Game.Lay(Game.FullBoard(chips[0].Substring(0, 1) + chips[1].Substring(0, 1), free));
         Game.Run("show");
@@ -205,7 +187,7 @@ public class FieldTests
     [InlineData("ButtonRetry", "GameField")]
     public void NoRoomForAnyBlockOpensTheDeathWindow(string button, string scene)
     {
-        string[] chips = Game.FirstBlock(Game.Play(panel => TwoArrows(Game.FirstBlock(panel))));
+        string[] chips = Game.FirstBlock(Game.Play(panel => Game.TwoArrows(Game.FirstBlock(panel))));
         Game.Lay(Game.FullBoard(chips[0].Substring(0, 1) + chips[1].Substring(0, 1), new[] { (4, 4), (5, 4) }));
         Game.Run("show");
 

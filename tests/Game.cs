@@ -45,6 +45,33 @@ public static class Game
         return panel.StartsWith("panel: [0 halfSquareBlockHorizontal] ") ? panel.Split(" | ")[0].Split(' ').Skip(3).ToArray() : new string[0];
     }
 
+    public static bool TwoArrows(string[] chips)
+    {
+        return chips.Length == 2 && chips.All(chip => char.IsDigit(chip[0])) && chips[0][0] != chips[1][0];
+    }
+
+    // A normal field where panel block 0, dropped on (4, 4) and (5, 4), makes a match of four chips of
+    // its left colour and one of three of its right colour; returns the console's output of the drop.
+    public static string DropIntoTwoMatches()
+    {
+        string[] chips = FirstBlock(Play(panel => TwoArrows(FirstBlock(panel))));
+        char a = chips[0][0];
+        char b = chips[1][0];
+        (int, int)[] freedLater = { (3, 4), (4, 5), (4, 3), (6, 4), (5, 5) };
+        string[,] board = FullBoard(new string(new[] { a, b }), new[] { (4, 4), (5, 4) }, freedLater);
+        foreach ((int x, int y) in freedLater)
+        {
+            board[x, y] = (x < 4 || (x == 4 && y != 4) ? a : b) + board[x, y].Substring(1);
+        }
+        Lay(board);
+        Run("show");
+        return Capture(() =>
+        {
+            Player.Hold(0, 4, 4);
+            Player.Release();
+        });
+    }
+
     // A full board but for the free cells: colours other than the excluded ones, no two touching cells of
     // one colour, and no arrow pointing into a free cell or one to be freed, so that none can move.
     public static string[,] FullBoard(string excludedColours, (int x, int y)[] free, (int x, int y)[] freedLater = null)
