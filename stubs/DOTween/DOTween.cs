@@ -60,7 +60,6 @@ namespace DG.Tweening
         internal static readonly List<Tween> tweens = new List<Tween>();
         private static DOTween runner;
 
-        // The start value is read when the tween begins, after its delay.
         internal static Tweener To(UnityEngine.Object target, float duration, Func<Action<float>> begin)
         {
             if (runner == null)
@@ -115,68 +114,46 @@ namespace DG.Tweening
     {
         public static Tweener DOScale(this Transform target, float endValue, float duration)
         {
-            return DOTween.To(target, duration, () =>
-            {
-                Vector3 from = target.localScale;
-                return t => target.localScale = Vector3.Lerp(from, new Vector3(endValue, endValue, endValue), t);
-            });
+            return To(target, duration, () => target.localScale, value => target.localScale = value, (from, t) => Vector3.Lerp(from, new Vector3(endValue, endValue, endValue), t));
         }
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
         {
-            return DOTween.To(target, duration, () =>
-            {
-                Vector3 from = target.position;
-                return t => target.position = Vector3.Lerp(from, endValue, t);
-            });
+            return To(target, duration, () => target.position, value => target.position = value, (from, t) => Vector3.Lerp(from, endValue, t));
         }
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
         {
-            return DOTween.To(target, duration, () =>
-            {
-                float from = target.localPosition.x;
-                return t => target.localPosition = new Vector3(from + (endValue - from) * t, target.localPosition.y, target.localPosition.z);
-            });
+            return To(target, duration, () => target.localPosition.x, value => target.localPosition = new Vector3(value, target.localPosition.y, target.localPosition.z), (from, t) => from + (endValue - from) * t);
         }
 
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
-            return DOTween.To(target, duration, () =>
-            {
-                Vector3 from = target.localRotation.eulerAngles;
-                return t =>
-                {
-                    Vector3 angles = Vector3.Lerp(from, endValue, t);
-                    target.localRotation = Quaternion.Euler(angles.x, angles.y, angles.z);
-                };
-            });
+            return To(target, duration, () => target.localRotation.eulerAngles, value => target.localRotation = Quaternion.Euler(value.x, value.y, value.z), (from, t) => Vector3.Lerp(from, endValue, t));
         }
 
         public static Tweener DOColor(this SpriteRenderer target, Color endValue, float duration)
         {
-            return DOTween.To(target, duration, () =>
-            {
-                Color from = target.color;
-                return t => target.color = Color.Lerp(from, endValue, t);
-            });
+            return To(target, duration, () => target.color, value => target.color = value, (from, t) => Color.Lerp(from, endValue, t));
         }
 
         public static Tweener DOColor(this RawImage target, Color endValue, float duration)
         {
-            return DOTween.To(target, duration, () =>
-            {
-                Color from = target.color;
-                return t => target.color = Color.Lerp(from, endValue, t);
-            });
+            return To(target, duration, () => target.color, value => target.color = value, (from, t) => Color.Lerp(from, endValue, t));
         }
 
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
         {
+            return To(target, duration, () => target.alpha, value => target.alpha = value, (from, t) => from + (endValue - from) * t);
+        }
+
+        // The start value is read when the tween begins, after its delay.
+        private static Tweener To<T>(UnityEngine.Object target, float duration, Func<T> getter, Action<T> setter, Func<T, float, T> valueAt)
+        {
             return DOTween.To(target, duration, () =>
             {
-                float from = target.alpha;
-                return t => target.alpha = from + (endValue - from) * t;
+                T from = getter();
+                return t => setter(valueAt(from, t));
             });
         }
     }
