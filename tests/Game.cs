@@ -13,6 +13,7 @@ public static class Game
     public static void Boot(bool tutorialShown = true, int seed = 1)
     {
         PlayerPrefs.DeleteAll();
+        PlayerProfile.Init();
         if (tutorialShown)
         {
             GameFieldTutorialManager.SetTutorialShowed();

@@ -45,7 +45,7 @@ public static class Player
                     note = "nothing active is named " + words[1] + "\n";
                 }
                 break;
-            case "drag" when words.Length == 4:
+            case "drag" when words.Length == 4 && words.Skip(1).All(word => int.TryParse(word, out int number)):
                 if (Hold(int.Parse(words[1]), int.Parse(words[2]), int.Parse(words[3])))
                 {
                     Release();
@@ -55,8 +55,8 @@ public static class Player
                     note = "block " + words[1] + " cannot be taken\n";
                 }
                 break;
-            case "wait" when words.Length == 2:
-                RunFrames(float.Parse(words[1], CultureInfo.InvariantCulture));
+            case "wait" when words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):
+                RunFrames(seconds);
                 break;
             default:
                 return "commands: show | click <name> | drag <block> <x> <y> | wait <seconds> | quit\n";

@@ -19,11 +19,6 @@ namespace UnityEngine
         {
             return new Vector2(value.x, value.y);
         }
-
-        public static implicit operator Vector3(Vector2 value)
-        {
-            return new Vector3(value.x, value.y, 0f);
-        }
     }
 
     public struct Vector3

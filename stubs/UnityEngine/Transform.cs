@@ -13,7 +13,7 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
         public Quaternion localRotation;
 
-        public Transform parent
+        internal Transform parent
         {
             get { return parentTransform; }
         }
