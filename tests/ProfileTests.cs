@@ -21,6 +21,7 @@ public class ProfileTests
         Player.Click("ButtonSkin");
         Button toggle = UnityEngine.Object.FindObjectsOfType<Button>().First(item => item.name == "ButtonSkin");
         Assert.False(toggle.interactable);
+        Assert.Equal(1f, toggle.GetComponent<Slider>().value);
         string output = Game.Run("show");
         Assert.True(toggle.interactable);
         Assert.Contains("== MainMenu WhiteSkin ==", output);
@@ -39,6 +40,11 @@ public class ProfileTests
         Assert.NotNull(screenshot.texture);
         Assert.Equal(0f, screenshot.color.a);
         Assert.True(UnityEngine.Object.FindObjectsOfType<Button>().First(item => item.name == "ButtonSkin").interactable);
+
+        Texture firstScreenshot = screenshot.texture;
+        Game.Run("click ButtonSkin");
+        Assert.True(firstScreenshot == null);
+        Assert.NotNull(screenshot.texture);
     }
 
     [Fact]

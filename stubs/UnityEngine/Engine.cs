@@ -94,7 +94,12 @@ namespace UnityEngine
                 return;
             }
 
-            Component component = (Component)obj;
+            Component component = obj as Component;
+            if (component is null)
+            {
+                obj.destroyed = true;
+                return;
+            }
             if (component.awoken)
             {
                 Send(component, "OnDestroy");

@@ -47,6 +47,7 @@ namespace UnityEngine.UI
 
     public class Slider : Behaviour
     {
+        public float value;
     }
 
     public class Button : Behaviour

@@ -96,7 +96,7 @@ public class GameFieldManager : MonoBehaviour_ChangeSkin
     {
         if (isPaused)
         {
-            additionalDuration = Time.time - startTime;
+            additionalDuration += Time.time - startTime;
         }
         else
         {
@@ -214,6 +214,10 @@ public class GameFieldManager : MonoBehaviour_ChangeSkin
     {
         yield return new WaitForEndOfFrame();
 
+        if (screenshotImage.texture != null)
+        {
+            Destroy(screenshotImage.texture);
+        }
         screenshotImage.texture = ScreenCapture.CaptureScreenshotAsTexture();
         screenshotImage.color = new Color(1f, 1f, 1f, 1);
         screenshotImage.DOColor(new Color(1f, 1f, 1f, 0), 0.7f);

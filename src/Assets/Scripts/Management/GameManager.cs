@@ -28,7 +28,7 @@ public class GameManager : MonoBehaviour
             {
                 Debug.LogError("[GameManager:Awake]: There are several GameManager!");
 
-                Destroy(this);
+                Destroy(gameObject);
             }
         }
 

@@ -42,6 +42,7 @@ public class SkinToggleController : MonoBehaviour_ChangeSkin
         {
             sliderValue = 1f;
         }
+        slider.value = sliderValue;
         if (transitionTime > 0)
         {
             toggleButton.interactable = false;

@@ -115,8 +115,11 @@ public abstract class GameFieldObjectMovingInDirectionBase : GameFieldObjectBase
 
     protected virtual void OnEndEndMovingAnimation()
     {
-        gameFieldObjectSpriteRenderer.gameObject.transform.localScale = Vector3.one;
-        gameFieldObjectSpriteRenderer.gameObject.transform.localPosition = Vector3.zero;
+        if (this != null)
+        {
+            gameFieldObjectSpriteRenderer.gameObject.transform.localScale = Vector3.one;
+            gameFieldObjectSpriteRenderer.gameObject.transform.localPosition = Vector3.zero;
+        }
         GameFieldObjectManager.Instance.EndingActivityOfGameFieldObject(this, false);
     }
 

@@ -188,7 +188,7 @@ public class GameFieldArrow : GameFieldObjectMovingInDirectionBase {
       gameFieldArrowSpriteRenderer.color = new Color(1f, 1f, 1f, 1f);
     }
     else {
-      gameFieldArrowSpriteRenderer.color = new Color(1f, 1f, 1f, 1f);
+      gameFieldArrowSpriteRenderer.color = new Color(1f, 1f, 1f, 0.5f);
     }
   }
 
