@@ -566,7 +566,7 @@ public class GameFieldTutorialManager : MonoBehaviour
         return listOfGameFieldObjectData;
     }
 
-    public List<Point> GetTutoriallGameFieldObjectsBlockDropPosition()
+    public List<Point> GetTutorialGameFieldObjectsBlockDropPosition()
     {
         List<Point> listOfDropPosition = new List<Point>();
         int levelStep = 0;

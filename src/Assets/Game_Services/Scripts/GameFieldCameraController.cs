@@ -13,13 +13,13 @@ public class GameFieldCameraController : MonoBehaviour
     {
     }
 
-    public void CalculateCameraSize(Vector2 gameFiledGridSize)
+    public void CalculateCameraSize(Vector2 gameFieldGridSize)
     {
-        GameCamera.orthographicSize = gameFiledGridSize.x * Screen.height / Screen.width * 0.5f;
+        GameCamera.orthographicSize = gameFieldGridSize.x * Screen.height / Screen.width * 0.5f;
 
-        if((GameCamera.orthographicSize * 2) < gameFiledGridSize.y)
+        if((GameCamera.orthographicSize * 2) < gameFieldGridSize.y)
         {
-            GameCamera.orthographicSize = gameFiledGridSize.y / 2;
+            GameCamera.orthographicSize = gameFieldGridSize.y / 2;
         }
 
         float heightMove = -(GameCamera.orthographicSize * 2) * 0.08f; // сместить камеру на 8% от высоты вниз, для установки поля во вьюпорт выше элементов

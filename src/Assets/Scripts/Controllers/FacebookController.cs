@@ -40,21 +40,21 @@ public class FacebookController : MonoBehaviour
     {
         public float Price;
         public string Currency;
-        public int ProducId;
+        public int ProductId;
 
         private Action<float, string, int> _callback;
 
-        public LogPurchase(float price, string currency, int producId, Action<float, string, int> callback)
+        public LogPurchase(float price, string currency, int productId, Action<float, string, int> callback)
         {
             Price = price;
             Currency = currency;
-            ProducId = producId;
+            ProductId = productId;
             _callback = callback;
         }
 
         public void Call()
         {
-            _callback.Invoke(Price, Currency, ProducId);
+            _callback.Invoke(Price, Currency, ProductId);
         }
     }
 
@@ -83,7 +83,7 @@ public class FacebookController : MonoBehaviour
         {
             // Signal an app activation App Event
             FB.ActivateApp();
-            SendAllSaveAnalitics();
+            SendAllSavedAnalytics();
         }
         else
         {
@@ -105,7 +105,7 @@ public class FacebookController : MonoBehaviour
         }
     }
 
-    private static void SendAllSaveAnalitics()
+    private static void SendAllSavedAnalytics()
     {
         while (_logEvents.Count > 0)
         {
@@ -118,11 +118,11 @@ public class FacebookController : MonoBehaviour
         }
     }
 
-    public static void SendAnalitics(string eventKey)
+    public static void SendAnalytics(string eventKey)
     {
         if (!FB.IsInitialized)
         {
-            _logEvents.Enqueue(new LogEvent(eventKey, SendAnalitics));
+            _logEvents.Enqueue(new LogEvent(eventKey, SendAnalytics));
             Init();
             return;
         }
@@ -130,11 +130,11 @@ public class FacebookController : MonoBehaviour
         FB.LogAppEvent(eventKey);
     }
 
-    public static void SendAnalitics(string eventKey, string key, string value)
+    public static void SendAnalytics(string eventKey, string key, string value)
     {
         if (!FB.IsInitialized)
         {
-            _logEvents.Enqueue(new LogEvent(eventKey, key, value, SendAnalitics));
+            _logEvents.Enqueue(new LogEvent(eventKey, key, value, SendAnalytics));
             Init();
             return;
         }

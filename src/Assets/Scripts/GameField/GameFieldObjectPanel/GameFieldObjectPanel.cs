@@ -56,9 +56,9 @@ public class GameFieldObjectPanel : MonoBehaviour_ChangeSkin {
   private List<GameFieldObjectsBlockBase> gameFieldObjectsBlocksList = new List<GameFieldObjectsBlockBase>();
 
   /// <summary>
-  /// The game field objects blocks containero ox offset.
+  /// The game field objects blocks container Ox offset.
   /// </summary>
-  private float gameFieldObjectsBlocksContaineroOxOffset;
+  private float gameFieldObjectsBlocksContainerOxOffset;
 
   #endregion
 
@@ -96,7 +96,7 @@ public class GameFieldObjectPanel : MonoBehaviour_ChangeSkin {
       base.gameObject.transform.position.z
     );
 
-    gameFieldObjectsBlocksContaineroOxOffset = GameFieldCameraController.GameCamera.orthographicSize * 2 *
+    gameFieldObjectsBlocksContainerOxOffset = GameFieldCameraController.GameCamera.orthographicSize * 2 *
       ((Screen.width * 1f) / Screen.height);
 
   }
@@ -151,7 +151,7 @@ public class GameFieldObjectPanel : MonoBehaviour_ChangeSkin {
 
     AudioController.PlaySound(eSoundClip.ChangeBlock);
 
-    gameFieldObjectsBlocksContainer.DOLocalMoveX(gameFieldObjectsBlocksContaineroOxOffset, 0.5f).OnComplete(
+    gameFieldObjectsBlocksContainer.DOLocalMoveX(gameFieldObjectsBlocksContainerOxOffset, 0.5f).OnComplete(
       () => {
 
         for (int i = 0; i < gameFieldObjectsBlocksList.Count; i++) {
@@ -163,7 +163,7 @@ public class GameFieldObjectPanel : MonoBehaviour_ChangeSkin {
 
         RefillGameFieldObjectsBlock();
 
-        gameFieldObjectsBlocksContainer.localPosition = new Vector3(-gameFieldObjectsBlocksContaineroOxOffset,
+        gameFieldObjectsBlocksContainer.localPosition = new Vector3(-gameFieldObjectsBlocksContainerOxOffset,
           gameFieldObjectsBlocksContainer.localPosition.y, gameFieldObjectsBlocksContainer.localPosition.z);
 
         gameFieldObjectsBlocksContainer.DOLocalMoveX(0, 0.5f).OnComplete(() => {
@@ -240,7 +240,7 @@ public class GameFieldObjectPanel : MonoBehaviour_ChangeSkin {
 
     gameFieldObjectsBlock.SetGameFieldObjectsInBlock(GameFieldTutorialManager.Instance.GetTutorialGameFieldObjectsBlock());
 
-    gameFieldObjectsBlock.SetAvailablePositionForDrop(GameFieldTutorialManager.Instance.GetTutoriallGameFieldObjectsBlockDropPosition());
+    gameFieldObjectsBlock.SetAvailablePositionForDrop(GameFieldTutorialManager.Instance.GetTutorialGameFieldObjectsBlockDropPosition());
     gameFieldObjectsBlock.Init(rnd);
 
     return gameFieldObjectsBlock;

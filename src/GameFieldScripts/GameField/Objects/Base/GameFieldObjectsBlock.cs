@@ -23,10 +23,10 @@ public class GameFieldObjectsBlock : GameFieldObjectsBlockBase
 
     protected Vector3 positionOffset = Vector3.zero;
 
-    protected List<GameFieldObjectBase> gameFiledObjectsList = new List<GameFieldObjectBase>();
-    protected List<GameFieldObjectBase> gameFiledObjectsFinalPositionPointerList = new List<GameFieldObjectBase>();
+    protected List<GameFieldObjectBase> gameFieldObjectsList = new List<GameFieldObjectBase>();
+    protected List<GameFieldObjectBase> gameFieldObjectsFinalPositionPointerList = new List<GameFieldObjectBase>();
 
-    protected List<Point> gameFiledObjectPointsList = new List<Point>();
+    protected List<Point> gameFieldObjectPointsList = new List<Point>();
 
     public override GameFieldObjectsBlockType GameFieldObjectsBlockType { get { return gameFieldObjectsBlockType; } }
 
@@ -158,15 +158,15 @@ public class GameFieldObjectsBlock : GameFieldObjectsBlockBase
 
         gameObject.transform.position = eventPosition + positionOffset;
 
-        for (int i = 0; i < gameFiledObjectsList.Count; i++)
+        for (int i = 0; i < gameFieldObjectsList.Count; i++)
         {
-            if (GameFieldGrid.Instance.PositionIsInGameFieldGrid(gameFiledObjectsList[i].gameObject.transform.position))
+            if (GameFieldGrid.Instance.PositionIsInGameFieldGrid(gameFieldObjectsList[i].gameObject.transform.position))
             {
-                gameFiledObjectPointsList[i] = GameFieldGrid.Instance.WorldPositionToCellPosition(gameFiledObjectsList[i].gameObject.transform.position);
+                gameFieldObjectPointsList[i] = GameFieldGrid.Instance.WorldPositionToCellPosition(gameFieldObjectsList[i].gameObject.transform.position);
             }
             else
             {
-                gameFiledObjectPointsList[i] = new Point(-1, -1);
+                gameFieldObjectPointsList[i] = new Point(-1, -1);
             }
         }
 
@@ -181,7 +181,7 @@ public class GameFieldObjectsBlock : GameFieldObjectsBlockBase
         HideHandPointerAnimation(false);
         HideTutorialInfo();
         boxCollider.enabled = false;
-        gameFiledObjectsList.ForEach(item => item.EnableDisableGameFieldObject(false));
+        gameFieldObjectsList.ForEach(item => item.EnableDisableGameFieldObject(false));
     }
 
     public override void UnlockGameFieldObjectsBlock()
@@ -190,7 +190,7 @@ public class GameFieldObjectsBlock : GameFieldObjectsBlockBase
         ShowHandPointerAnimation();
         ShowTutorialInfo();
         boxCollider.enabled = true;
-        gameFiledObjectsList.ForEach(item => item.EnableDisableGameFieldObject(true));
+        gameFieldObjectsList.ForEach(item => item.EnableDisableGameFieldObject(true));
     }
 
     public override void UpdateCall()
@@ -236,23 +236,23 @@ public class GameFieldObjectsBlock : GameFieldObjectsBlockBase
     protected virtual void SetGameFieldObjectsOnGameField()
     {
         GameFieldManager.Instance.AddLevelStep();
-        foreach (GameFieldObjectMovingInDirectionBase item in gameFiledObjectsList)
+        foreach (GameFieldObjectMovingInDirectionBase item in gameFieldObjectsList)
         {
             Point itemCell = GameFieldGrid.Instance.WorldPositionToCellPosition(item.gameObject.transform.position);
             item.InitData(itemCell);
         }
-        gameFiledObjectsList.Clear();
+        gameFieldObjectsList.Clear();
     }
 
     protected virtual Vector3 CalculateDropZone()
     {
         Vector3 result = new Vector3(0, 0, -0.5f);
         bool enableDropZone = true;
-        for (int i = 0; i < gameFiledObjectPointsList.Count; i++)
+        for (int i = 0; i < gameFieldObjectPointsList.Count; i++)
         {
-            if (gameFiledObjectPointsList[i] != new Point(-1, -1))
+            if (gameFieldObjectPointsList[i] != new Point(-1, -1))
             {
-                result += GameFieldGrid.Instance.CellPositionToWorldPosition(gameFiledObjectPointsList[i]);
+                result += GameFieldGrid.Instance.CellPositionToWorldPosition(gameFieldObjectPointsList[i]);
             }
             else
             {
@@ -262,7 +262,7 @@ public class GameFieldObjectsBlock : GameFieldObjectsBlockBase
         }
 
         if (enableDropZone)
-            result = new Vector3(result.x / gameFiledObjectPointsList.Count, result.y / gameFiledObjectPointsList.Count, result.z);
+            result = new Vector3(result.x / gameFieldObjectPointsList.Count, result.y / gameFieldObjectPointsList.Count, result.z);
 
         blockFullyPlacedOnGameField = enableDropZone;
 
@@ -275,11 +275,11 @@ public class GameFieldObjectsBlock : GameFieldObjectsBlockBase
 
         if (settedAvailablePositionForDrop == null)
         {
-            for (int i = 0; i < gameFiledObjectsList.Count; i++)
+            for (int i = 0; i < gameFieldObjectsList.Count; i++)
             {
-                if (GameFieldGrid.Instance.PointIsInGridRange(gameFiledObjectPointsList[i]))
+                if (GameFieldGrid.Instance.PointIsInGridRange(gameFieldObjectPointsList[i]))
                 {
-                    if (GameFieldGrid.Instance.GetGameFieldGridCell(gameFiledObjectPointsList[i]).GameFieldObjectsOnCell.Count > 0)
+                    if (GameFieldGrid.Instance.GetGameFieldGridCell(gameFieldObjectPointsList[i]).GameFieldObjectsOnCell.Count > 0)
                     {
                         fullPossible = false;
                     }
@@ -292,11 +292,11 @@ public class GameFieldObjectsBlock : GameFieldObjectsBlockBase
         }
         else
         {
-            for (int i = 0; i < gameFiledObjectsList.Count; i++)
+            for (int i = 0; i < gameFieldObjectsList.Count; i++)
             {
-                if (GameFieldGrid.Instance.PointIsInGridRange(gameFiledObjectPointsList[i]) && settedAvailablePositionForDrop.Exists(item => item == gameFiledObjectPointsList[i]))
+                if (GameFieldGrid.Instance.PointIsInGridRange(gameFieldObjectPointsList[i]) && settedAvailablePositionForDrop.Exists(item => item == gameFieldObjectPointsList[i]))
                 {
-                    if (GameFieldGrid.Instance.GetGameFieldGridCell(gameFiledObjectPointsList[i]).GameFieldObjectsOnCell.Count > 0)
+                    if (GameFieldGrid.Instance.GetGameFieldGridCell(gameFieldObjectPointsList[i]).GameFieldObjectsOnCell.Count > 0)
                     {
                         fullPossible = false;
                     }
@@ -321,34 +321,34 @@ public class GameFieldObjectsBlock : GameFieldObjectsBlockBase
         {
             List<Point> tPoints = new List<Point>();
 
-            for (int i = 0; i < gameFiledObjectsFinalPositionPointerList.Count; i++)
+            for (int i = 0; i < gameFieldObjectsFinalPositionPointerList.Count; i++)
             {
-                gameFiledObjectsFinalPositionPointerList[i].gameObject.transform.position = GameFieldGrid.Instance.CellPositionToWorldPosition(gameFiledObjectPointsList[i]);
-                tPoints.Add(gameFiledObjectPointsList[i]);
+                gameFieldObjectsFinalPositionPointerList[i].gameObject.transform.position = GameFieldGrid.Instance.CellPositionToWorldPosition(gameFieldObjectPointsList[i]);
+                tPoints.Add(gameFieldObjectPointsList[i]);
             }
 
             bool done = true;
             while (done)
             {
                 done = false;
-                for (int i = 0; i < gameFiledObjectsFinalPositionPointerList.Count; i++)
+                for (int i = 0; i < gameFieldObjectsFinalPositionPointerList.Count; i++)
                 {
                     bool moveThisElement = true;
                     while (moveThisElement)
                     {
                         moveThisElement = false;
-                        Point curPoint = GameFieldGrid.Instance.WorldPositionToCellPosition(gameFiledObjectsFinalPositionPointerList[i].gameObject.transform.position);
-                        Point nextPosition = GameFieldGrid.Instance.GetNearPoint(curPoint, (gameFiledObjectsFinalPositionPointerList[i] as GameFieldObjectMovingInDirectionBase).directionOfTravel);
+                        Point curPoint = GameFieldGrid.Instance.WorldPositionToCellPosition(gameFieldObjectsFinalPositionPointerList[i].gameObject.transform.position);
+                        Point nextPosition = GameFieldGrid.Instance.GetNearPoint(curPoint, (gameFieldObjectsFinalPositionPointerList[i] as GameFieldObjectMovingInDirectionBase).directionOfTravel);
                         if (nextPosition != curPoint)
                         {
                             if (GameFieldGrid.Instance.GetGameFieldGridCell(nextPosition, false).GameFieldObjectsOnCell.Count == 0)
                             {
-                                if (gameFiledObjectsFinalPositionPointerList.TrueForAll((item) =>
+                                if (gameFieldObjectsFinalPositionPointerList.TrueForAll((item) =>
                                 GameFieldGrid.Instance.WorldPositionToCellPosition(item.gameObject.transform.position) != nextPosition))
                                 {
                                     done = true;
                                     moveThisElement = true;
-                                    gameFiledObjectsFinalPositionPointerList[i].gameObject.transform.position = GameFieldGrid.Instance.CellPositionToWorldPosition(nextPosition);
+                                    gameFieldObjectsFinalPositionPointerList[i].gameObject.transform.position = GameFieldGrid.Instance.CellPositionToWorldPosition(nextPosition);
                                     tPoints.Add(nextPosition);
                                 }
                             }
@@ -365,7 +365,7 @@ public class GameFieldObjectsBlock : GameFieldObjectsBlockBase
     {
         if (blockEnableDisableState != value)
         {
-            gameFiledObjectsList.ForEach(item => item.EnableDisableGameFieldObject(value));
+            gameFieldObjectsList.ForEach(item => item.EnableDisableGameFieldObject(value));
             blockEnableDisableState = value;
         }
     }
@@ -404,8 +404,8 @@ public class GameFieldObjectsBlock : GameFieldObjectsBlockBase
 
         gameField_ObjectBase.gameObject.transform.localPosition = CalculateGameFieldObjectPosition(offset);
 
-        gameFiledObjectsList.Add(gameField_ObjectBase);
-        gameFiledObjectPointsList.Add(GameFieldGrid.Instance.WorldPositionToCellPosition(gameField_ObjectBase.gameObject.transform.position));
+        gameFieldObjectsList.Add(gameField_ObjectBase);
+        gameFieldObjectPointsList.Add(GameFieldGrid.Instance.WorldPositionToCellPosition(gameField_ObjectBase.gameObject.transform.position));
 
         CreateGameFieldObjectFinalPositionPointer(gameField_ObjectBase);
     }
@@ -420,8 +420,8 @@ public class GameFieldObjectsBlock : GameFieldObjectsBlockBase
 
         gameField_ObjectBase.gameObject.transform.localPosition = CalculateGameFieldObjectPosition(gameFieldObjectData.position);
 
-        gameFiledObjectsList.Add(gameField_ObjectBase);
-        gameFiledObjectPointsList.Add(GameFieldGrid.Instance.WorldPositionToCellPosition(gameField_ObjectBase.gameObject.transform.position));
+        gameFieldObjectsList.Add(gameField_ObjectBase);
+        gameFieldObjectPointsList.Add(GameFieldGrid.Instance.WorldPositionToCellPosition(gameField_ObjectBase.gameObject.transform.position));
 
         CreateGameFieldObjectFinalPositionPointer(gameField_ObjectBase);
     }
@@ -442,6 +442,6 @@ public class GameFieldObjectsBlock : GameFieldObjectsBlockBase
 
         gameField_ObjectBase.gameObject.transform.SetParent(gameFieldObjectsFinalPositionContainer.transform);
         gameField_ObjectBase.EnableFinalPositionPointerMode();
-        gameFiledObjectsFinalPositionPointerList.Add(gameField_ObjectBase);
+        gameFieldObjectsFinalPositionPointerList.Add(gameField_ObjectBase);
     }
 }
