@@ -310,7 +310,7 @@ public class GameFieldObjectManager : MonoBehaviour_ChangeSkin {
     }
 
     private void CheckExistenceOfSteps() {
-        bool depth_choose = false;
+        bool stepExists = false;
 
         List<GameFieldObjectsBlockType> existBlockTypeFreeSpaceList = new List<GameFieldObjectsBlockType>();
 
@@ -350,11 +350,11 @@ public class GameFieldObjectManager : MonoBehaviour_ChangeSkin {
             existBlockTypeFreeSpaceList.Add(GameFieldObjectsBlockType.halfSquareBlockVertical);
         }
 
-        depth_choose = !GameFieldObjectPanel.Instance.GetGameFieldObjectsBlockTypes().TrueForAll((item) => {
+        stepExists = !GameFieldObjectPanel.Instance.GetGameFieldObjectsBlockTypes().TrueForAll((item) => {
             return !existBlockTypeFreeSpaceList.Contains(item);
         });
 
-        if (!depth_choose) {
+        if (!stepExists) {
             AudioController.PlaySound(eSoundClip.LevelEnd);
             GameFieldUIManager.Instance.OpenDeathWindow();
         }

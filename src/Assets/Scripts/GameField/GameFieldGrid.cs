@@ -44,10 +44,10 @@ public class GameFieldGrid : MonoBehaviour_ChangeSkin
 
     public void Init()
     {
-        var height = cellsInGameField.x;
-        var width = cellsInGameField.y;
+        var width = cellsInGameField.x;
+        var height = cellsInGameField.y;
 
-        gameGrid = new GameFieldGridCell[height, width];
+        gameGrid = new GameFieldGridCell[width, height];
 
         GameObject gameFieldGridCellPrefab = Resources.Load<GameObject>("GameField/GameFieldGrid/GameFieldGridCell");
 
@@ -55,14 +55,14 @@ public class GameFieldGrid : MonoBehaviour_ChangeSkin
         {
             for (int j = 0; j < gameGrid.GetLength(1); j++)
             {
-                var instance = Instantiate(gameFieldGridCellPrefab);
+                var gameFieldGridCellObject = Instantiate(gameFieldGridCellPrefab);
 
                 Vector3 cellPosition = CellPositionToWorldPosition(new Point(i, j));
-                instance.transform.position = new Vector3(cellPosition.x, cellPosition.y, -0.1f);
+                gameFieldGridCellObject.transform.position = new Vector3(cellPosition.x, cellPosition.y, -0.1f);
 
-                GameFieldGridCell gameFieldGridCell = instance.GetComponent<GameFieldGridCell>();
+                GameFieldGridCell gameFieldGridCell = gameFieldGridCellObject.GetComponent<GameFieldGridCell>();
                 gameFieldGridCell.SetCellSize(GetCellSize());
-                instance.transform.SetParent(gameFieldGridCellsContainer);
+                gameFieldGridCellObject.transform.SetParent(gameFieldGridCellsContainer);
                 gameFieldGridCell.Init(new Point(i, j));
                 gameGrid[i, j] = gameFieldGridCell;
             }

@@ -21,7 +21,7 @@ public class GameFieldManager : MonoBehaviour_ChangeSkin
             return levelStep;
         }
     }
-    private int playerImprovedHighestScoreKey = 0;
+    private int playerImprovedHighestScoreCount = 0;
     private int levelStep = 0;
 
     [SerializeField]
@@ -175,11 +175,11 @@ public class GameFieldManager : MonoBehaviour_ChangeSkin
     {
         if (PlayerProfile.PlayerScore > PlayerProfile.BestPlayerScore)
         {
-            if (playerImprovedHighestScoreKey == 0)
+            if (playerImprovedHighestScoreCount == 0)
             {
                 StatisticsEventsController.SendPlayerImprovedHighestScore(PlayerProfile.PlayerScore);
             }
-            playerImprovedHighestScoreKey++;
+            playerImprovedHighestScoreCount++;
         }
     }
 
@@ -194,7 +194,7 @@ public class GameFieldManager : MonoBehaviour_ChangeSkin
         if (!isTutorialLevel)
         {
             SendLevelStep();
-            if (playerImprovedHighestScoreKey > 1)
+            if (playerImprovedHighestScoreCount > 1)
             {
                 StatisticsEventsController.SendPlayerImprovedHighestScore(PlayerProfile.PlayerScore);
             }

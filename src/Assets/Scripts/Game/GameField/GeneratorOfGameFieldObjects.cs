@@ -35,16 +35,16 @@ public class GeneratorOfGameFieldObjects
                 generatedGameFieldObjectsList.Add(generatedGameFieldObject);
             }
             List<GameFieldObjectData> generatedGameFieldObjectsFinalPositionList = CalculateGeneratedGameFieldObjectsFinalPosition(generatedGameFieldObjectsList);
-            bool isDeathExists = false;
+            bool isMatchExists = false;
             foreach (GameFieldObjectData gameFieldObject in generatedGameFieldObjectsFinalPositionList)
             {
                 if (FindAllNearestAvailableGameFieldObjects(gameFieldObject, generatedGameFieldObjectsFinalPositionList).Count >= 3)
                 {
-                    isDeathExists = true;
+                    isMatchExists = true;
                     break;
                 }
             }
-            if (!isDeathExists)
+            if (!isMatchExists)
             {
                 isGenerated = true;
             }
@@ -86,16 +86,16 @@ public class GeneratorOfGameFieldObjects
             gameFieldObjectList.AddRange(gameFieldObjectsOnGameField);
             gameFieldObjectList.AddRange(generatedGameFieldObjectsList);
             List<GameFieldObjectData> generatedGameFieldObjectsFinalPositionList = CalculateGeneratedGameFieldObjectsFinalPosition(gameFieldObjectList);
-            bool isDeathExists = false;
+            bool isMatchExists = false;
             foreach (GameFieldObjectData gameFieldObject in generatedGameFieldObjectsFinalPositionList)
             {
                 if (FindAllNearestAvailableGameFieldObjects(gameFieldObject, generatedGameFieldObjectsFinalPositionList).Count >= 3)
                 {
-                    isDeathExists = true;
+                    isMatchExists = true;
                     break;
                 }
             }
-            if (!isDeathExists)
+            if (!isMatchExists)
             {
                 isGenerated = true;
             }

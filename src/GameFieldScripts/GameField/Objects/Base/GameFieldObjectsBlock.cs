@@ -319,18 +319,18 @@ public class GameFieldObjectsBlock : GameFieldObjectsBlockBase
 
         if (gameFieldObjectsFinalPositionContainer.activeSelf)
         {
-            List<Point> tPoints = new List<Point>();
+            List<Point> trailPoints = new List<Point>();
 
             for (int i = 0; i < gameFieldObjectsFinalPositionPointerList.Count; i++)
             {
                 gameFieldObjectsFinalPositionPointerList[i].gameObject.transform.position = GameFieldGrid.Instance.CellPositionToWorldPosition(gameFieldObjectPointsList[i]);
-                tPoints.Add(gameFieldObjectPointsList[i]);
+                trailPoints.Add(gameFieldObjectPointsList[i]);
             }
 
-            bool done = true;
-            while (done)
+            bool moved = true;
+            while (moved)
             {
-                done = false;
+                moved = false;
                 for (int i = 0; i < gameFieldObjectsFinalPositionPointerList.Count; i++)
                 {
                     bool moveThisElement = true;
@@ -346,10 +346,10 @@ public class GameFieldObjectsBlock : GameFieldObjectsBlockBase
                                 if (gameFieldObjectsFinalPositionPointerList.TrueForAll((item) =>
                                 GameFieldGrid.Instance.WorldPositionToCellPosition(item.gameObject.transform.position) != nextPosition))
                                 {
-                                    done = true;
+                                    moved = true;
                                     moveThisElement = true;
                                     gameFieldObjectsFinalPositionPointerList[i].gameObject.transform.position = GameFieldGrid.Instance.CellPositionToWorldPosition(nextPosition);
-                                    tPoints.Add(nextPosition);
+                                    trailPoints.Add(nextPosition);
                                 }
                             }
                         }
@@ -357,7 +357,7 @@ public class GameFieldObjectsBlock : GameFieldObjectsBlockBase
                 }
             }
 
-            tPoints.ForEach(item => GameFieldGrid.Instance.GetGameFieldGridCell(item, false).ChangeSpriteType(GameFieldGridCell.eGameFieldGridCellSpriteType.Trail));
+            trailPoints.ForEach(item => GameFieldGrid.Instance.GetGameFieldGridCell(item, false).ChangeSpriteType(GameFieldGridCell.eGameFieldGridCellSpriteType.Trail));
         }
     }
 
@@ -384,64 +384,64 @@ public class GameFieldObjectsBlock : GameFieldObjectsBlockBase
 
     protected virtual void CreateGameFieldObject(Point offset)
     {
-        GameFieldObjectMovingInDirectionBase gameField_ObjectBase = null;
+        GameFieldObjectMovingInDirectionBase gameFieldObject = null;
 
         var randomValue = UnityEngine.Random.Range(0f, 100f);
         if (randomValue < 4.5f)
         {
-            gameField_ObjectBase = GameFieldObjectManager.Instance.CreateRandomGameFieldBoosterBomb();
+            gameFieldObject = GameFieldObjectManager.Instance.CreateRandomGameFieldBoosterBomb();
         }
         else if (randomValue < 9f)
         {
-            gameField_ObjectBase = GameFieldObjectManager.Instance.CreateRandomGameFieldArrowRainbow();
+            gameFieldObject = GameFieldObjectManager.Instance.CreateRandomGameFieldArrowRainbow();
         }
         else
         {
-            gameField_ObjectBase = GameFieldObjectManager.Instance.CreateRandomGameFieldArrow();
+            gameFieldObject = GameFieldObjectManager.Instance.CreateRandomGameFieldArrow();
         }
 
-        gameField_ObjectBase.gameObject.transform.SetParent(gameObject.transform);
+        gameFieldObject.gameObject.transform.SetParent(gameObject.transform);
 
-        gameField_ObjectBase.gameObject.transform.localPosition = CalculateGameFieldObjectPosition(offset);
+        gameFieldObject.gameObject.transform.localPosition = CalculateGameFieldObjectPosition(offset);
 
-        gameFieldObjectsList.Add(gameField_ObjectBase);
-        gameFieldObjectPointsList.Add(GameFieldGrid.Instance.WorldPositionToCellPosition(gameField_ObjectBase.gameObject.transform.position));
+        gameFieldObjectsList.Add(gameFieldObject);
+        gameFieldObjectPointsList.Add(GameFieldGrid.Instance.WorldPositionToCellPosition(gameFieldObject.gameObject.transform.position));
 
-        CreateGameFieldObjectFinalPositionPointer(gameField_ObjectBase);
+        CreateGameFieldObjectFinalPositionPointer(gameFieldObject);
     }
 
     protected virtual void CreateGameFieldObject(GameFieldObjectData gameFieldObjectData)
     {
-        GameFieldObjectMovingInDirectionBase gameField_ObjectBase = null;
+        GameFieldObjectMovingInDirectionBase gameFieldObject = null;
 
-        gameField_ObjectBase = GameFieldObjectManager.Instance.CreateGameFieldObject(gameFieldObjectData);
+        gameFieldObject = GameFieldObjectManager.Instance.CreateGameFieldObject(gameFieldObjectData);
 
-        gameField_ObjectBase.gameObject.transform.SetParent(gameObject.transform);
+        gameFieldObject.gameObject.transform.SetParent(gameObject.transform);
 
-        gameField_ObjectBase.gameObject.transform.localPosition = CalculateGameFieldObjectPosition(gameFieldObjectData.position);
+        gameFieldObject.gameObject.transform.localPosition = CalculateGameFieldObjectPosition(gameFieldObjectData.position);
 
-        gameFieldObjectsList.Add(gameField_ObjectBase);
-        gameFieldObjectPointsList.Add(GameFieldGrid.Instance.WorldPositionToCellPosition(gameField_ObjectBase.gameObject.transform.position));
+        gameFieldObjectsList.Add(gameFieldObject);
+        gameFieldObjectPointsList.Add(GameFieldGrid.Instance.WorldPositionToCellPosition(gameFieldObject.gameObject.transform.position));
 
-        CreateGameFieldObjectFinalPositionPointer(gameField_ObjectBase);
+        CreateGameFieldObjectFinalPositionPointer(gameFieldObject);
     }
 
     protected virtual void CreateGameFieldObjectFinalPositionPointer(GameFieldObjectMovingInDirectionBase gameFieldObject)
     {
-        GameFieldObjectMovingInDirectionBase gameField_ObjectBase = null;
+        GameFieldObjectMovingInDirectionBase finalPositionPointer = null;
 
         if (gameFieldObject is GameFieldArrow)
         {
-            gameField_ObjectBase = GameFieldObjectManager.Instance.CreateGameFieldArrow(gameFieldObject.directionOfTravel, (gameFieldObject as GameFieldArrow).arrowColor);
+            finalPositionPointer = GameFieldObjectManager.Instance.CreateGameFieldArrow(gameFieldObject.directionOfTravel, (gameFieldObject as GameFieldArrow).arrowColor);
         }
 
         if (gameFieldObject is GameFieldBoosterBomb)
         {
-            gameField_ObjectBase = GameFieldObjectManager.Instance.CreateGameFieldBoosterBomb(gameFieldObject.directionOfTravel);
+            finalPositionPointer = GameFieldObjectManager.Instance.CreateGameFieldBoosterBomb(gameFieldObject.directionOfTravel);
         }
 
-        gameField_ObjectBase.gameObject.transform.SetParent(gameFieldObjectsFinalPositionContainer.transform);
-        gameField_ObjectBase.EnableFinalPositionPointerMode();
-        gameFieldObjectsFinalPositionPointerList.Add(gameField_ObjectBase);
+        finalPositionPointer.gameObject.transform.SetParent(gameFieldObjectsFinalPositionContainer.transform);
+        finalPositionPointer.EnableFinalPositionPointerMode();
+        gameFieldObjectsFinalPositionPointerList.Add(finalPositionPointer);
     }
 }
