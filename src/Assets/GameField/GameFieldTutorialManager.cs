@@ -118,8 +118,7 @@ public class GameFieldTutorialManager : MonoBehaviour
 
     public void ShowInfoPanel()
     {
-        int levelStep = 0;
-        levelStep = GameFieldManager.Instance.LevelStep;
+        int levelStep = GameFieldManager.Instance.LevelStep;
 
         if(tutorialVersion == "B")
         {
@@ -407,8 +406,7 @@ public class GameFieldTutorialManager : MonoBehaviour
     public List<GameFieldObjectData> GetTutorialGameFieldObjectsBlock()
     {
         List<GameFieldObjectData> listOfGameFieldObjectData = new List<GameFieldObjectData>();
-        int levelStep = 0;
-        levelStep = GameFieldManager.Instance.LevelStep;
+        int levelStep = GameFieldManager.Instance.LevelStep;
 
         if (tutorialVersion == "B")
         {
@@ -569,8 +567,7 @@ public class GameFieldTutorialManager : MonoBehaviour
     public List<Point> GetTutorialGameFieldObjectsBlockDropPosition()
     {
         List<Point> listOfDropPosition = new List<Point>();
-        int levelStep = 0;
-        levelStep = GameFieldManager.Instance.LevelStep;
+        int levelStep = GameFieldManager.Instance.LevelStep;
 
         if (tutorialVersion == "B")
         {
@@ -695,8 +692,7 @@ public class GameFieldTutorialManager : MonoBehaviour
     public List<GameFieldObjectData> GetTutorialFillGameFieldObjects()
     {
         List<GameFieldObjectData> listOfGameFieldObjectData = new List<GameFieldObjectData>();
-        int levelStep = 0;
-        levelStep = GameFieldManager.Instance.LevelStep;
+        int levelStep = GameFieldManager.Instance.LevelStep;
 
         if (tutorialVersion == "B")
         {

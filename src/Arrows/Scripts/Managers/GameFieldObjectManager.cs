@@ -310,8 +310,6 @@ public class GameFieldObjectManager : MonoBehaviour_ChangeSkin {
     }
 
     private void CheckExistenceOfSteps() {
-        bool stepExists = false;
-
         List<GameFieldObjectsBlockType> existBlockTypeFreeSpaceList = new List<GameFieldObjectsBlockType>();
 
         bool existSingleBlockFreeSpace = false;
@@ -350,7 +348,7 @@ public class GameFieldObjectManager : MonoBehaviour_ChangeSkin {
             existBlockTypeFreeSpaceList.Add(GameFieldObjectsBlockType.halfSquareBlockVertical);
         }
 
-        stepExists = !GameFieldObjectPanel.Instance.GetGameFieldObjectsBlockTypes().TrueForAll((item) => {
+        bool stepExists = !GameFieldObjectPanel.Instance.GetGameFieldObjectsBlockTypes().TrueForAll((item) => {
             return !existBlockTypeFreeSpaceList.Contains(item);
         });
 
@@ -390,7 +388,7 @@ public class GameFieldObjectManager : MonoBehaviour_ChangeSkin {
                 foreach (GameFieldArrow gfo in matchedGameFieldObjects) {
                     middlePositionOfMatchedGameFieldObjects += gfo.gameObject.transform.position.ToXYVector3();
                 }
-                middlePositionOfMatchedGameFieldObjects /= (matchedGameFieldObjects.Count * 1f);
+                middlePositionOfMatchedGameFieldObjects /= matchedGameFieldObjects.Count;
 
                 ScoreAccrualsAnimation scoreAccrualsAnimation = CreateScoreAccrualsAnimation(scoreAccrualsAnimationPrefab, middlePositionOfMatchedGameFieldObjects);
                 scoreAccrualsAnimation.SetScoreAccruals(accruals, matchesOnThisStep);
@@ -432,8 +430,7 @@ public class GameFieldObjectManager : MonoBehaviour_ChangeSkin {
 
         int accruals = CalculateBlowUpScore(blowUpGameFieldObjects);
         if (accruals > 0) {
-            Vector3 middlePositionOfMatchedGameFieldObjects = Vector3.zero;
-            middlePositionOfMatchedGameFieldObjects = primaryGameFieldObject.gameObject.transform.position.ToXYVector3();
+            Vector3 middlePositionOfMatchedGameFieldObjects = primaryGameFieldObject.gameObject.transform.position.ToXYVector3();
 
             ScoreAccrualsAnimation scoreAccrualsAnimation = CreateScoreAccrualsAnimation(scoreAccrualsAnimationPrefab, middlePositionOfMatchedGameFieldObjects);
             scoreAccrualsAnimation.SetScoreAccruals(accruals, 1);
@@ -508,11 +505,7 @@ public class GameFieldObjectManager : MonoBehaviour_ChangeSkin {
 	}
 
     private int CalculateBlowUpScore(List<GameFieldObjectMovingInDirectionBase> blowUpList) {
-        int result = 0;
-
-        result = blowUpList.Count;
-
-        return result;
+        return blowUpList.Count;
     }
 
     // BFS algorithm

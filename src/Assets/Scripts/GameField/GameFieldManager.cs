@@ -219,8 +219,8 @@ public class GameFieldManager : MonoBehaviour_ChangeSkin
             Destroy(screenshotImage.texture);
         }
         screenshotImage.texture = ScreenCapture.CaptureScreenshotAsTexture();
-        screenshotImage.color = new Color(1f, 1f, 1f, 1);
-        screenshotImage.DOColor(new Color(1f, 1f, 1f, 0), 0.7f);
+        screenshotImage.color = Color.white;
+        screenshotImage.DOColor(new Color(1f, 1f, 1f, 0), GameSkinManager.changeSkinTransitionTime);
 
         ChangeSkin(newSkinType, -1);
     }

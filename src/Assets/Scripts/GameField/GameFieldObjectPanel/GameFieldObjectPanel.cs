@@ -90,10 +90,10 @@ public class GameFieldObjectPanel : MonoBehaviour_ChangeSkin {
     float min = -GameFieldGrid.Instance.GetGameFieldSize().y / 2;
     float max = -GameFieldCameraController.GameCamera.orthographicSize + GameFieldCameraController.GameCamera.gameObject.transform.position.y;
 
-    base.gameObject.transform.position = new Vector3(
-      base.gameObject.transform.position.x,
+    gameObject.transform.position = new Vector3(
+      gameObject.transform.position.x,
       (min + max) / 2,
-      base.gameObject.transform.position.z
+      gameObject.transform.position.z
     );
 
     gameFieldObjectsBlocksContainerOxOffset = GameFieldCameraController.GameCamera.orthographicSize * 2 *
@@ -236,12 +236,10 @@ public class GameFieldObjectPanel : MonoBehaviour_ChangeSkin {
     halfSquareBlock.transform.SetParent(gameFieldObjectsBlocksContainer);
     GameFieldObjectsBlockBase gameFieldObjectsBlock = halfSquareBlock.GetComponent<GameFieldObjectsBlockBase>();
 
-    int rnd = 0;
-
     gameFieldObjectsBlock.SetGameFieldObjectsInBlock(GameFieldTutorialManager.Instance.GetTutorialGameFieldObjectsBlock());
 
     gameFieldObjectsBlock.SetAvailablePositionForDrop(GameFieldTutorialManager.Instance.GetTutorialGameFieldObjectsBlockDropPosition());
-    gameFieldObjectsBlock.Init(rnd);
+    gameFieldObjectsBlock.Init(0);
 
     return gameFieldObjectsBlock;
   }
@@ -271,7 +269,7 @@ public class GameFieldObjectPanel : MonoBehaviour_ChangeSkin {
   public Vector3 GetGameFieldObjectsBlockStartPosition(int index) {
     Vector3 v = Vector3.zero;
 
-    v += base.gameObject.transform.position;
+    v += gameObject.transform.position;
     v += new Vector3(
       -panelSprite.bounds.size.x / 2 + ((panelSprite.bounds.size.x / gameFieldObjectsBlocksList.Count) / 2f) + ((panelSprite.bounds.size.x / gameFieldObjectsBlocksList.Count) * index),
       0,

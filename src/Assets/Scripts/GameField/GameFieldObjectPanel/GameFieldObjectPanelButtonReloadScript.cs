@@ -133,7 +133,7 @@ public class GameFieldObjectPanelButtonReloadScript : MonoBehaviour, IPointerDow
             numberOfUsesForAds--;
             numberOfUses++;
 
-            spriteRenderer.color = new Color(1f, 1f, 1f, 1f);
+            spriteRenderer.color = Color.white;
             numberOfUsesText.text = numberOfUses.ToString();
 
             adsImage.gameObject.SetActive(false);

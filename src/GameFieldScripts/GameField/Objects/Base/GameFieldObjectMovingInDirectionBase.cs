@@ -221,7 +221,7 @@ public abstract class GameFieldObjectMovingInDirectionBase : GameFieldObjectBase
     {
         if (value)
         {
-            gameFieldObjectSpriteRenderer.color = new Color(1, 1, 1, 1);
+            gameFieldObjectSpriteRenderer.color = Color.white;
         }
         else
         {

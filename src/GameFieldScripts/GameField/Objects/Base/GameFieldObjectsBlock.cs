@@ -412,9 +412,7 @@ public class GameFieldObjectsBlock : GameFieldObjectsBlockBase
 
     protected virtual void CreateGameFieldObject(GameFieldObjectData gameFieldObjectData)
     {
-        GameFieldObjectMovingInDirectionBase gameFieldObject = null;
-
-        gameFieldObject = GameFieldObjectManager.Instance.CreateGameFieldObject(gameFieldObjectData);
+        GameFieldObjectMovingInDirectionBase gameFieldObject = GameFieldObjectManager.Instance.CreateGameFieldObject(gameFieldObjectData);
 
         gameFieldObject.gameObject.transform.SetParent(gameObject.transform);
 

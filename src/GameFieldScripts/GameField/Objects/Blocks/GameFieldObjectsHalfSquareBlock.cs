@@ -20,7 +20,7 @@ public class GameFieldObjectsHalfSquareBlock : GameFieldObjectsBlock
     protected override void CalculateBoxColliderSize()
     {
         boxCollider.size = new Vector3(GameFieldGrid.Instance.GetCellSize().x * 2, GameFieldGrid.Instance.GetCellSize().y * 4, 1);
-        boxCollider.center = new Vector3(0, GameFieldGrid.Instance.GetCellSize().y / 1, 0);
+        boxCollider.center = new Vector3(0, GameFieldGrid.Instance.GetCellSize().y, 0);
     }
 
     protected override void GenerateGameFieldObjects()

@@ -185,7 +185,7 @@ public class GameFieldArrow : GameFieldObjectMovingInDirectionBase {
     base.EnableDisableGameFieldObject(value);
 
     if (value) {
-      gameFieldArrowSpriteRenderer.color = new Color(1f, 1f, 1f, 1f);
+      gameFieldArrowSpriteRenderer.color = Color.white;
     }
     else {
       gameFieldArrowSpriteRenderer.color = new Color(1f, 1f, 1f, 0.5f);
